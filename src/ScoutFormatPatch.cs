@@ -13,6 +13,7 @@ public sealed class ScoutFormatFix : BaseUnityPlugin
     private void Awake()
     {
         harmony = new Harmony("torrenix.scout.formatfix");
+        harmony.PatchAll();
         Logger.LogInfo("Scout localized dynamic formatting enabled");
     }
 

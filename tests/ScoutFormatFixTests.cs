@@ -61,6 +61,16 @@ public sealed class ScoutFormatFixTests : IDisposable
     }
 
     [Fact]
+    public void AwakeAloneAppliesTheHarmonyPatch()
+    {
+        Send("Awake");
+        Assert.Equal("Agile: 80%. The skill can be used while sprinting.",
+            Get("de", Splattergun, "Agile: {0}%. The skill can be used while sprinting."));
+        Send("OnDestroy");
+        Assert.Equal("Agile: {0}%", Get("de", Splattergun, "Agile: {0}%"));
+    }
+
+    [Fact]
     public void RulesAndErrorPaths()
     {
         Send("Awake", "Start");
