@@ -99,9 +99,9 @@ internal static class ScoutFormatPatch
             object cfg = f == null ? null : f.GetValue(null);
             PropertyInfo pv = cfg == null ? null : cfg.GetType().GetProperty("Value");
             if (pv == null) return;
-            float raw = Convert.ToSingle(pv.GetValue(cfg, null)) * 100f;
-            if (field == "atomicBlastDamageCoefficient") __result = string.Format(__result, 100f, raw);
-            else __result = string.Format(__result, raw);
+            float percent = Convert.ToSingle(pv.GetValue(cfg, null)) * 100f;
+            if (field == "atomicBlastDamageCoefficient") __result = string.Format(__result, 100f, percent);
+            else __result = string.Format(__result, percent);
         }
         catch (Exception ex)
         {
