@@ -71,7 +71,7 @@ public sealed class ScoutFormatFixTests : IDisposable
     }
 
     [Fact]
-    public void RulesAndErrorPaths()
+    public void EdgeCasesOfLanguagesTokensAndFormats()
     {
         Send("Awake", "Start");
         Assert.Equal("{0}%", Get("de", "KENKO_SCOUT_PRIMARY_RIFLE_DESCRIPTION", "{0}%"));
